@@ -1,0 +1,1042 @@
+using System;
+using System.IO;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Diagnostics;
+using System.IO.Compression;
+using System.Threading.Tasks;
+using System.Reflection;
+using Syroot.Windows.IO;
+using System.Management.Automation;
+using System.Management.Automation.Runspaces;
+using System.Linq;
+
+namespace UCR_to_IBR
+{
+    public partial class ORICopyUtility : Form
+    {
+        private ToolStripLabel ts = new ToolStripLabel();
+        private int j = 0;
+        private string ServerInstallPath = "C:\\Program Files (x86)\\WelriRix\\Aegis Mobile Server";
+        private string PoliceInstallPath = "C:\\Program Files (x86)\\WelriRix\\Aegis Mobile";
+        private string FireInstallPath = "C:\\Program Files (x86)\\WelriRix\\Aegis Fire Mobile";
+        private string ExternalURL1 = "https://downloads.example/Copy%20Field%20reports.exe";
+        private string Loco2 = "C:\\BRILEVIO Hold\\Field Reporting\\Back Ups";
+        private string Loco3 = "C:\\Program files (x86)\\WelriRix\\Aegis Mobile";
+
+
+        public ORICopyUtility()
+        {
+            InitializeComponent();
+            this.Tab1bg = new System.ComponentModel.BackgroundWorker();
+            this.Tab1bg.DoWork += new System.ComponentModel.DoWorkEventHandler(this.Tab1bg_DoWork);
+            this.Tab1bg.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.Tab1bg_RunWorkerCompleted);
+            this.Tab1bg.WorkerReportsProgress = true;
+            this.Updatebg = new System.ComponentModel.BackgroundWorker();
+            this.Updatebg.DoWork += new System.ComponentModel.DoWorkEventHandler(this.Updatebg_DoWork1);
+        }
+
+        private void FormCopyUtility_Load(object sender, EventArgs e)
+        {
+            string LogEntry = "----------- Start of log file " + DateTime.Now.ToString() + "-----------";
+            if (File.Exists("NWPSORICopyUtility Log.txt"))
+            {
+                using (StreamWriter WriteLog = new StreamWriter("NWPSORICopyUtility Log.txt", true))
+                {
+                    WriteLog.WriteLine(LogEntry);
+                    LogTxtWriter(LogEntry);
+                }
+            }
+            else
+            {
+                using (StreamWriter sw = new StreamWriter("NWPSORICopyUtility Log.txt", true))
+                {
+                    sw.WriteLine(LogEntry);
+                    LogTxtWriter(LogEntry);
+                }
+            }
+
+            statusStrip1.Items.AddRange(new ToolStripItem[] { ts });
+            this.BeginInvoke(new Action(() => ts.Text = "Ready"));
+            this.BeginInvoke(new Action(() => ts.ForeColor = Color.DarkSlateBlue));
+            
+        }
+
+        private void CopyButton_Click(object sender, EventArgs e)
+        {
+            this.BeginInvoke(new Action(() => ts.ForeColor = Color.DarkSlateBlue));
+            this.BeginInvoke(new Action(() => ts.Text = "Copying ORIs"));
+            string LogEntry = DateTime.Now.ToString() + " File Copy Initiated";
+            LogEntryWriter(LogEntry);
+            LogTxtWriter(LogEntry);
+            this.Tab1bg.RunWorkerAsync();
+
+        }
+
+        private void MobileUpdatePush_Click(object sender, EventArgs e)
+        {
+            this.BeginInvoke(new Action(() => CopyButton.Visible = false));
+            this.BeginInvoke(new Action(() => LocalBackUp.Visible = false));
+            this.BeginInvoke(new Action(() => MobileUpdatePush.Visible = false));
+            this.Updatebg.RunWorkerAsync();
+            this.BeginInvoke(new Action(() => CopyButton.Visible = true));
+            this.BeginInvoke(new Action(() => LocalBackUp.Visible = true));
+            this.BeginInvoke(new Action(() => MobileUpdatePush.Visible = true));
+
+        }
+
+        private void LocalBackUp_Click(object sender, EventArgs e)
+        {
+            this.BeginInvoke(new Action(() => CopyButton.Visible = false));
+            this.BeginInvoke(new Action(() => LocalBackUp.Visible = false));
+            this.BeginInvoke(new Action(() => MobileUpdatePush.Visible = false));
+
+
+            this.BeginInvoke(new Action(() => ts.ForeColor = Color.DarkSlateBlue));
+            this.BeginInvoke(new Action(() => ts.Text = "Backing Up Local ORIs"));
+            string LogEntry = DateTime.Now.ToString() + " Local File Copy Initiated";
+            LogEntryWriter(LogEntry);
+            LogTxtWriter(LogEntry);
+
+            string MachineName = System.Environment.MachineName;
+            var task1 = Task.Factory.StartNew(() => this.task1(MachineName));
+            Task.WaitAll(task1);
+
+            this.BeginInvoke(new Action(() => CopyButton.Visible = true));
+            this.BeginInvoke(new Action(() => LocalBackUp.Visible = true));
+            this.BeginInvoke(new Action(() => MobileUpdatePush.Visible = true));
+        }
+
+        private void ORISearch(string Server1, string Loco1, string Loco2)
+        {
+            string Loco3 = @"\\" + Server1 + @"\C$\Program Files (x86)\WelriRix\Aegis Mobile"; //make sure when user inputs host that it is whole thing and not just ip
+
+            try
+            {
+                var files = Directory.GetDirectories(Loco3);
+                foreach (var folder in files)
+                {
+                    var text = Path.GetFullPath(folder);
+                    if (text.Contains(StateAbbr.Text))
+                    {
+                        Compression(Server1, Loco1, Path.GetFullPath(folder));
+                    }
+                } //end foreach
+            } //end try
+            catch (Exception Ex)
+            {
+                string Errmsg = DateTime.Now.ToString() + " " + Ex.ToString();
+                LogEntryWriter(Errmsg);
+                LogTxtWriter(Errmsg);
+            } //end catch
+        } //end code
+
+        private void LocalORISearch(string MachineName, string loco2, string Loco3)
+        {
+            string Loco4 = Loco3;
+
+            try
+            {
+                var files = Directory.GetDirectories(Loco4);
+                foreach (var folder in files)
+                {
+                    var text = Path.GetFullPath(folder);
+                    if (text.Contains(StateAbbr.Text))
+                    {
+                        LocalCompression(MachineName, loco2, Path.GetFullPath(folder));
+                    }
+                } //end foreach
+            } //end try
+            catch (Exception Ex)
+            {
+                string Errmsg = DateTime.Now.ToString() + " " + Ex.ToString();
+                LogEntryWriter(Errmsg);
+                LogTxtWriter(Errmsg);
+            } //end catch
+        } //end code
+
+        private void CopySearch(string Server1, string Loco1, string loco2)
+        {
+            string Loco3 = @"\\" + Server1 + @"\c$\NWS Hold\Field Reporting\Back up"; //make sure host names are full
+            try
+            {
+                var files = Directory.GetFiles(Loco3);
+                foreach (var fileName in files)
+                {
+                    var text = Path.GetFileName(fileName);
+                    if (text.Contains(StateAbbr.Text))
+                    {
+                        Copy(Server1, Loco1, Loco2);
+                    }
+                }
+            }
+            catch (Exception Ex)
+            {
+                string Errmsg = DateTime.Now.ToString() + " " + Ex.ToString();
+                LogEntryWriter(Errmsg);
+                LogTxtWriter(Errmsg);
+            }
+        } //end code
+
+        private void CompressSearch(string Loco1, string loco2, string loco3)
+        {
+            var files = Directory.GetFiles(Loco2);
+            foreach (var fileName in files)
+            {
+                var text = Path.GetFileName(fileName);
+                if (text.Contains(StateAbbr.Text))
+                {
+                    Decompress(loco2, loco3, text);
+                }
+
+            }
+        }
+
+        private void Compression(string Server1, string Loco1, string folder)
+        {
+            try
+            {
+                var text = Path.GetFullPath(folder);
+                char[] Ssplitstr = { '\\' };
+                var text2 = text.Split(Ssplitstr, StringSplitOptions.RemoveEmptyEntries);
+                foreach (string filePath in text2)
+                {
+                    if (filePath.StartsWith(this.StateAbbr.Text))
+                    {
+                        string FileName = filePath + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + "_" + Server1.ToString() + ".zip";
+                        string sourceFolder = folder;
+                        string targetFolder = Loco1 + @"\" + FileName.ToString();
+                        LogEntryWriter(DateTime.Now.ToString() + " attempting to compress " + folder);
+                        LogTxtWriter(DateTime.Now.ToString() + " attempting to compress " + folder);
+                        System.IO.Compression.ZipFile.CreateFromDirectory(sourceFolder, targetFolder);
+                        LogEntryWriter(DateTime.Now.ToString() + " compression of " + folder + " finished.");
+                        LogTxtWriter(DateTime.Now.ToString() + " compression of " + folder + " finished.");
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                if (e.ToString().Contains("DirectoryNotFound"))
+                {
+                    CreateDir(Loco1);
+                    Compression(Server1, Loco1, folder);
+                }
+                else
+                {
+                    string Errmsg = DateTime.Now.ToString() + " " + e.ToString();
+                    LogEntryWriter(Errmsg);
+                    LogTxtWriter(Errmsg);
+                }
+            }
+        }
+
+        private void LocalCompression(string MachineName, string Loco2, string folder)
+        {
+            try
+            {
+                var text = Path.GetFullPath(folder);
+                char[] Ssplitstr = { '\\' };
+                var text2 = text.Split(Ssplitstr, StringSplitOptions.RemoveEmptyEntries);
+                foreach (string filePath in text2)
+                {
+                    if (filePath.StartsWith(this.StateAbbr.Text))
+                    {
+                        string FileName = filePath + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + "_" + MachineName + ".zip";
+                        string sourceFolder = folder;
+                        string targetFolder = Loco2 + @"\" + FileName.ToString();
+                        LogEntryWriter(DateTime.Now.ToString() + " attempting to compress " + folder);
+                        LogTxtWriter(DateTime.Now.ToString() + " attempting to compress " + folder);
+                        System.IO.Compression.ZipFile.CreateFromDirectory(sourceFolder, targetFolder);
+                        LogEntryWriter(DateTime.Now.ToString() + " compression of " + folder + " finished.");
+                        LogTxtWriter(DateTime.Now.ToString() + " compression of " + folder + " finished.");
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                if (e.ToString().Contains("DirectoryNotFound"))
+                {
+                    CreateDir(Loco2);
+                    LocalCompression(MachineName, Loco2, folder);
+                }
+                else
+                {
+                    string Errmsg = DateTime.Now.ToString() + " " + e.ToString();
+                    LogEntryWriter(Errmsg);
+                    LogTxtWriter(Errmsg);
+                }
+            }
+        }
+
+        private void Copy(string Server1, string Loco1, string Loco2)
+        {
+            try
+            {
+                foreach (string filePath in Directory.GetFiles(Loco1))
+                {
+                    string fileName = Path.GetFileName(filePath);
+                    string destFile = Loco2;
+                    string sourceFile = Loco1;
+                    if (!File.Exists(Path.Combine(destFile, fileName)))
+                    {
+                        File.Copy(Path.Combine(sourceFile, fileName), Path.Combine(destFile, fileName), true);
+                        File.SetAttributes(destFile, FileAttributes.Normal);
+                        LogEntryWriter(DateTime.Now.ToString() + " " + fileName + " has been copied.");
+                        LogTxtWriter(DateTime.Now.ToString() + " " + fileName + " has been copied.");
+                    }
+                }
+            }
+            catch (Exception Er)
+            {
+                if (Er.ToString().Contains("Could not find a part of the path"))
+                {
+                    CreateDir(@"C:\BRILEVIO Hold\Field Reporting\Back Ups");
+                    Copy(Server1, Loco1, Loco2);
+                }
+                else
+                {
+                    string Errmsg = DateTime.Now.ToString() + " " + Er.ToString();
+                    LogEntryWriter(Errmsg);
+                    LogTxtWriter(Errmsg);
+                }
+            }
+
+        }
+
+        private void Decompress(string Loco2, string Loco3, string FileName)
+        {
+
+            try
+            {
+                string ZipNameC = FileName;
+                string ZipName = Loco2 + "\\" + FileName;
+                string ExtractPath = Loco3 + "\\" + FileName;
+
+                LogEntryWriter(DateTime.Now.ToString() + " attempting to decompress " + ZipNameC);
+                LogTxtWriter(DateTime.Now.ToString() + " attempting to decompress " + ZipNameC);
+                System.IO.Compression.ZipFile.ExtractToDirectory(ZipName, ExtractPath);
+                LogEntryWriter(DateTime.Now.ToString() + " decompression of " + ZipNameC + " finished.");
+                LogTxtWriter(DateTime.Now.ToString() + " decompression of " + ZipNameC + " finished.");
+                FolderLable(Loco3, ExtractPath);
+            }
+            catch (Exception e)
+            {
+
+                string Errmsg = DateTime.Now.ToString() + " " + e.ToString();
+                LogEntryWriter(Errmsg);
+                LogTxtWriter(Errmsg);
+            }
+        }
+
+        private void FolderLable(string loco3, string zipPath)
+        {
+            string folder = zipPath;
+            char[] splitstr = { '_', '\\', '.' };
+            var splitString = folder.Split(splitstr, StringSplitOptions.RemoveEmptyEntries);
+            foreach (string SsplitPath in splitString)
+            {
+                if (SsplitPath.StartsWith(this.StateAbbr.Text))
+                {
+                    if (Directory.Exists(loco3 + "\\" + SsplitPath))
+                    {
+                        try
+                        {
+                            LogEntryWriter(DateTime.Now.ToString() + " " + loco3 + "\\" + SsplitPath + @" was already found. It will be deleted to make space for the incoming ORI folder.");
+                            Directory.Delete(loco3 + "\\" + SsplitPath, true);
+                            Directory.Move(zipPath, loco3 + "\\" + SsplitPath);
+                            j++;
+                            LogEntryWriter(DateTime.Now.ToString() + " " + loco3 + "\\" + SsplitPath + " was deleted.");
+                        }
+                        catch (Exception e)
+                        {
+                            string Errmsg = DateTime.Now.ToString() + " " + e.ToString();
+                            LogEntryWriter(Errmsg);
+                            LogTxtWriter(Errmsg);
+                        }
+                    }
+                    else
+                    {
+                        Directory.Move(zipPath, loco3 + "\\" + SsplitPath);
+                        j++;
+
+                    }
+                } //eif
+                else { }
+            } //eforeach
+        } //end code
+
+        private void CreateDir(string folder)
+        {
+            try
+            {
+                DirectoryInfo dirInfo = Directory.CreateDirectory(folder);
+                string LogEntry = DateTime.Now.ToString() + " " + folder + " was created.";
+                LogEntryWriter(LogEntry);
+            }
+            catch (Exception e)
+            {
+                string Errmsg = DateTime.Now.ToString() + " " + e.ToString();
+                this.BeginInvoke(new Action(() => ts.ForeColor = Color.OrangeRed));
+                this.BeginInvoke(new Action(() => ts.Text = "Error creating" + folder));
+                LogEntryWriter(Errmsg);
+                LogTxtWriter(Errmsg);
+            }
+        } //end code
+
+        private void DeleteDir(string folder)
+        {
+            try
+            {
+                DirectoryInfo deldirInfo = new DirectoryInfo(folder);
+                string[] fileNames = System.IO.Directory.GetFiles(folder);
+                foreach (string file in fileNames)
+                {
+                    FileInfo teleServers = new FileInfo(file);
+                    teleServers.Delete();
+
+                    string LogEntry = DateTime.Now.ToString() + " " + teleServers + " was deleted";
+                    LogEntryWriter(LogEntry);
+                }
+            }
+            catch (Exception e)
+            {
+                string Errmsg = DateTime.Now.ToString() + " " + e.ToString();
+                this.BeginInvoke(new Action(() => ts.ForeColor = Color.OrangeRed));
+                this.BeginInvoke(new Action(() => ts.Text = "Error deleting" + folder));
+
+                LogEntryWriter(Errmsg);
+                LogTxtWriter(Errmsg);
+            }
+        } //end code
+
+        private void RunPowerShell(string script, string mobileServerInstallLocationStr, string prodFleetManagerPushBool, string mobileServerNameStr, string policeInstallStr, string fireInstallStr)
+        {
+            
+            try
+            {
+                string LogEntry = DateTime.Now.ToString() + " attempting to push Fleet Management update";
+                LogEntryWriter(LogEntry);
+                LogTxtWriter(LogEntry);
+
+                Runspace runspace = RunspaceFactory.CreateRunspace();
+                runspace.Open();
+
+                RunspaceInvoke invoker = new RunspaceInvoke(runspace);
+                invoker.Invoke("Set-ExecutionPolicy Unrestricted");
+
+                Pipeline pipeline = runspace.CreatePipeline();
+
+               
+                Command myCommand = new Command(script);
+               
+                myCommand.Parameters.Add("$mobileServerInstallLocationStr", mobileServerInstallLocationStr);            
+                myCommand.Parameters.Add("$prodFleetManagerPushBool", prodFleetManagerPushBool);
+                myCommand.Parameters.Add("$mobileServerNameStr", mobileServerNameStr);
+                myCommand.Parameters.Add("$policeInstallStr", policeInstallStr);
+                myCommand.Parameters.Add("$fireInstallStr", fireInstallStr);
+                pipeline.Commands.Add(myCommand);
+
+                try
+                {
+                    
+                    pipeline.Invoke();
+                    runspace.Close();
+
+                    string log4Entry = DateTime.Now.ToString() + " Fleet Management update has been pushed successfully";
+                    LogEntryWriter(log4Entry);
+                    LogTxtWriter(log4Entry);
+                }
+                catch (Exception e)
+                {
+                    string Logerror = DateTime.Now.ToString() + " " + e.ToString();
+                    this.BeginInvoke(new Action(() => ts.ForeColor = Color.OrangeRed));
+                    this.BeginInvoke(new Action(() => ts.Text = "FleetManagement update was not successful"));
+                    LogEntryWriter(Logerror);
+                    LogTxtWriter(Logerror);
+                }
+            }
+            catch (Exception e)
+            {
+                if (e.ToString().Contains("CmdletInvocationException"))
+                {
+                    using (System.Management.Automation.PowerShell shell = System.Management.Automation.PowerShell.Create())
+                    {
+                       
+                        var requiredPolicy = "Set-ExecutionPolicy Unrestricted -Scope CurrentUser -Force";
+                        shell.AddScript(requiredPolicy);
+                        shell.Invoke();
+
+                        var task1 = Task.Factory.StartNew(() => this.UpdaterPush());
+                        Task.WaitAll(task1);
+                    }
+                }
+                else
+                {
+                    string Errmsg = DateTime.Now.ToString() + " " + e.ToString();
+                    this.BeginInvoke(new Action(() => ts.ForeColor = Color.OrangeRed));
+                    this.BeginInvoke(new Action(() => ts.Text = "Error Creating pipeline for Powershell script"));
+                    LogEntryWriter(Errmsg);
+                    LogTxtWriter(Errmsg);
+                }
+
+
+            }
+
+        }
+
+        private void RunProgram(string ProgramName, string Location)
+        {
+            try
+            {
+                System.Diagnostics.Process process = null;
+                string Loco = Location;
+                process = new System.Diagnostics.Process();
+                process.StartInfo.WorkingDirectory = Loco;
+                process.StartInfo.FileName = ProgramName;
+                string LogEntry = DateTime.Now.ToString() + " " + ProgramName + " has been run";
+                LogEntryWriter(LogEntry);
+                LogTxtWriter(LogEntry);
+                this.BeginInvoke(new Action(() => ts.ForeColor = Color.DarkSlateBlue));
+                this.BeginInvoke(new Action(() => ts.Text = " Running " + ProgramName));
+                process.Start();
+                process.WaitForExit();
+
+                if (process.ExitCode == 0)
+                {
+                    string LogEntry2 = DateTime.Now.ToString() + " " + ProgramName + " was ran successfully.";
+                    LogEntryWriter(LogEntry2);
+                    LogTxtWriter(LogEntry2);
+                }
+                else
+                {
+                    string ExitCode = process.ExitCode.ToString();
+                    string LogEntry2 = DateTime.Now.ToString() + " " + ProgramName + " failed to run. Error code: " + ExitCode;
+                    LogEntryWriter(LogEntry2);
+                    LogTxtWriter(LogEntry2);
+                }
+            }
+            catch (Exception e)
+            {
+                if (e.ToString().Contains("cannot find the file specified"))
+                {
+                    string Px = DateTime.Now.ToString() + " Error running " + ProgramName + " File not found at " + Location;
+                    this.BeginInvoke(new Action(() => ts.ForeColor = Color.OrangeRed));
+                    this.BeginInvoke(new Action(() => ts.Text = "Error running" + ProgramName));
+                    LogEntryWriter(Px);
+                    LogTxtWriter(Px);
+                    DownloadExternal(ProgramName, ExternalURL1);
+
+                }
+                else
+                {
+                    string Errmsg = DateTime.Now.ToString() + " " + e.ToString();
+                    this.BeginInvoke(new Action(() => ts.ForeColor = Color.OrangeRed));
+                    this.BeginInvoke(new Action(() => ts.Text = "Error running" + ProgramName));
+                    LogEntryWriter(Errmsg);
+                    LogTxtWriter(Errmsg);
+                }
+            }
+        }
+
+        private void DownloadExternal(string ProgramName, string URL)
+        {
+            try
+            {
+                string LogEntry = DateTime.Now.ToString() + " Attempting to Download" + ProgramName + " from " + URL;
+                this.BeginInvoke(new Action(() => ts.ForeColor = Color.DarkSlateBlue));
+                this.BeginInvoke(new Action(() => ts.Text = "Downloading " + ProgramName));
+                LogEntryWriter(LogEntry);
+                LogTxtWriter(LogEntry);
+                string DownloadsPath = new KnownFolder(KnownFolderType.Downloads).Path;
+                var task1 = Task.Factory.StartNew(() => Process.Start(URL));
+                Task.WaitAll(task1);
+
+                try
+                {
+                    CreateDir(@"C:\BRILEVIO Hold\Field Reporting\Copy Field Reports to Other Juris");
+                    File.Copy(Path.Combine(DownloadsPath, ProgramName), Path.Combine(@"C:\BRILEVIO Hold\Field Reporting\Copy Field Reports to Other Juris", Path.GetFileName(ProgramName)));
+                    RunProgram(ProgramName, @"C:\BRILEVIO Hold\Field Reporting\Copy Field Reports to Other Juris");
+                }
+                catch (Exception e)
+                {
+                    string Errmsg = DateTime.Now.ToString() + " " + e.ToString();
+                    this.BeginInvoke(new Action(() => ts.ForeColor = Color.OrangeRed));
+                    this.BeginInvoke(new Action(() => ts.Text = "Error running" + ProgramName));
+                    LogEntryWriter(Errmsg);
+                    LogTxtWriter(Errmsg);
+                }
+
+
+            }
+            catch (Exception e)
+            {
+                string Errmsg = DateTime.Now.ToString() + " " + e.ToString();
+                this.BeginInvoke(new Action(() => ts.ForeColor = Color.OrangeRed));
+                this.BeginInvoke(new Action(() => ts.Text = "Error downloading" + ProgramName));
+                LogEntryWriter(Errmsg);
+                LogTxtWriter(Errmsg);
+            }
+
+        }
+
+        private void Tab1bg_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        {
+            this.BeginInvoke(new Action(() => ts.Text = "ORIs Copied"));
+            this.BeginInvoke(new Action(() => ts.ForeColor = Color.ForestGreen));
+            string LogEntry = DateTime.Now.ToString() + " File Copy Finished";
+            LogEntryWriter(LogEntry);
+            LogTxtWriter(LogEntry);
+        }
+
+        private void Tab1bg_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+
+            string Loco1 = @"\\" + ServerA.Text + @"\c$\NWS Hold\Field Reporting\Back up";
+            //Get the Machine Name of the computer this application is running on,
+            //we do this because we take the .zip and put it in our labled .zip created from the destination server
+            var MachineName = System.Environment.MachineName;
+
+            //Take the .zip we have created and save it in the user defined mobile server back up folder
+            var task1 = Task.Factory.StartNew(() => this.task1(MachineName));
+            var task2 = Task.Factory.StartNew(() => this.task2(Loco1));
+            Task.WaitAll(task1,task2);
+
+
+            //Take the .zip off the user defined data source and copy to back up folder if it isnt already there
+            var task3 = Task.Factory.StartNew(() => this.task3(Loco1));
+            Task.WaitAll(task3);
+
+            var task4 = Task.Factory.StartNew(() => this.task4(MachineName, Loco1));
+
+            Task.WaitAll(task4);
+
+            if (j > 12)
+            {
+
+                string SourcePath = @"C:\BRILEVIO Hold\Field Reporting\Copy Field Reports to Other Juris - Copy";
+                string DestinationPath = @"C:\BRILEVIO Hold\Field Reporting\Copy Field Reports to Other Juris";
+                DirectoryInfo dir = new DirectoryInfo(DestinationPath);
+                FileInfo[] files = dir.GetFiles();
+
+                Directory.CreateDirectory(SourcePath);
+
+                foreach (FileInfo file in files)
+                {
+                    string tempPath = Path.Combine(SourcePath, file.Name);
+                    file.CopyTo(tempPath, true);
+                }
+                DialogResult result = MessageBox.Show("Multiple ORIs detected, would you like to run the Field Report Copy Utility?", "Field Report Copy Prompt", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                if (result == DialogResult.Yes)
+                {
+                    RunProgram("Copy Field reports.exe", @"C:\BRILEVIO Hold\Field Reporting\Copy Field Reports to Other Juris");
+                    RunProgram("Copy Field reports.exe", @"C:\BRILEVIO Hold\Field Reporting\Copy Field Reports to Other Juris - Copy");
+                }
+                else
+                {
+
+                }
+            }
+
+            else if (j > 1 && j <= 12)
+            {
+                DialogResult result = MessageBox.Show("Multiple ORIs detected, would you like to run the Field Report Copy Utility?", "Field Report Copy Prompt", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                if (result == DialogResult.Yes)
+                {
+                    RunProgram("Copy Field reports.exe", @"C:\BRILEVIO Hold\Field Reporting\Copy Field Reports to Other Juris");
+                }
+                else
+                {
+
+                }
+            }
+
+            var task5 = Task.Factory.StartNew(() => this.UpdaterPush());
+            Task.WaitAll(task5);
+
+
+            DeleteDir(@"C:\ProgramData\WelriRix\IMS\Scripts\");
+
+            this.BeginInvoke(new Action(() => CopyButton.Visible = true));
+
+        
+            
+        }
+
+        private void Updatebg_DoWork1(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+
+            var task1 = Task.Factory.StartNew(() => this.UpdaterPush());
+            Task.WaitAll(task1);
+            DeleteDir(@"C:\ProgramData\WelriRix\IMS\Scripts\");
+
+
+        }
+
+        private void task1(string MachineName)
+        {
+
+            this.BeginInvoke(new Action(() => CopyButton.Visible = false));
+
+            this.BeginInvoke(new Action(() => ts.ForeColor = Color.DarkSlateBlue));
+            this.BeginInvoke(new Action(() => ts.Text = "Searching for ORI on " + MachineName + " to Back up"));
+            string LogEntry = DateTime.Now.ToString() + " Searching for ORI on " + MachineName + " to Back up";
+            LogEntryWriter(LogEntry);
+            LogTxtWriter(LogEntry);
+
+            this.LocalORISearch(MachineName, Loco2, Loco3);
+        }
+
+        private void task2(string Loco1)
+        {
+            this.BeginInvoke(new Action(() => ts.ForeColor = Color.DarkSlateBlue));
+            this.BeginInvoke(new Action(() => ts.Text = "Searching for ORI on " + ServerA.Text + " to Back up"));
+            string LogEntry1 = DateTime.Now.ToString() + " Searching for ORI on " + ServerA.Text + " to Back up";
+            LogEntryWriter(LogEntry1);
+            LogTxtWriter(LogEntry1);
+            ORISearch(ServerA.Text, Loco1, Loco2);
+        }
+
+        private void task3(string Loco1)
+        {
+            this.BeginInvoke(new Action(() => ts.ForeColor = Color.DarkSlateBlue));
+            this.BeginInvoke(new Action(() => ts.Text = "Searching for ORI on " + ServerA.Text + " to Copy over"));
+            string LogEntry2 = DateTime.Now.ToString() + " Searching for ORI on " + ServerA.Text + " to Copy over";
+            LogEntryWriter(LogEntry2);
+            LogTxtWriter(LogEntry2);
+            CopySearch(ServerA.Text, Loco1, Loco2);
+        }
+
+        private void task4(string MachineName, string Loco1)
+        {
+            this.BeginInvoke(new Action(() => ts.ForeColor = Color.DarkSlateBlue));
+            this.BeginInvoke(new Action(() => ts.Text = "Searching for ORI on " + MachineName + " to decompress and overwrite"));
+            string LogEntry3 = DateTime.Now.ToString() + " Searching for ORI on " + MachineName + " to decompress and overwrite";
+            LogEntryWriter(LogEntry3);
+            LogTxtWriter(LogEntry3);
+
+
+            CompressSearch(Loco1, Loco2, Loco3);
+        }
+        private void UpdaterPush()
+        {
+            DialogResult result2 = MessageBox.Show("Would you like to start a production mobile update?", "Mobile Update Push Prompt", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+            if (result2 == DialogResult.Yes)
+            {
+                this.BeginInvoke(new Action(() => ts.ForeColor = Color.DarkSlateBlue));
+                this.BeginInvoke(new Action(() => ts.Text = "Running Prod Update"));
+                var task1 = Task.Factory.StartNew(() => this.UpdaterRunProd());
+                Task.WaitAll(task1);
+                this.BeginInvoke(new Action(() => ts.ForeColor = Color.ForestGreen));
+                this.BeginInvoke(new Action(() => ts.Text = "Prod Update Finished successfully"));
+            }
+            else
+            {
+                DialogResult result = MessageBox.Show("Would you like to start a test mobile update?", "Mobile Update Push Prompt", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                if (result == DialogResult.Yes)
+                {
+                    this.BeginInvoke(new Action(() => ts.ForeColor = Color.DarkSlateBlue));
+                    this.BeginInvoke(new Action(() => ts.Text = "Running Local Update"));
+                    var task2 = Task.Factory.StartNew(() => this.UpdaterRunTest());
+                    Task.WaitAll(task2);
+                    this.BeginInvoke(new Action(() => ts.ForeColor = Color.ForestGreen));
+                    this.BeginInvoke(new Action(() => ts.Text = "Local Update Finished successfully"));
+                }
+
+            }
+        }
+
+        private void LogEntryWriter(string LogEntry)
+        {
+            try
+            {
+                using (TextWriter tw = new StreamWriter("NWPSORICopyUtility Log.txt", true))
+                {
+                    tw.WriteLine(LogEntry);
+                }
+            }
+            catch (Exception x)
+            {
+                LogEntryWriter(LogEntry);
+
+            }
+        }
+        private void LogTxtWriter(string LogEntry)
+        {
+            string NewLog = System.Environment.NewLine + " " + LogEntry;
+            this.BeginInvoke(new Action(() => richTextBox1.AppendText(NewLog)));
+        }
+
+
+        private void EmbeddedResourceWork()
+        {
+            CreateDir(@"C:\ProgramData\WelriRix\IMS\Scripts\");
+            CreateDir(@"C:\ProgramData\WelriRix\IMS\Scripts\Lib");
+
+            string strpath = @"C:\ProgramData\WelriRix\IMS\Scripts\";
+            string strpathLib = @"C:\ProgramData\WelriRix\IMS\Scripts\Lib";
+
+            #region writeEmbeddedResources
+
+            try
+            {
+                string[] resources = Assembly.GetExecutingAssembly().GetManifestResourceNames();
+                foreach (string res in resources)
+                {
+                    if (res.Contains("Lib"))
+                    {
+
+                        string FullPath = Path.Combine(strpathLib, res);
+                        string resPath = res;
+                        this.WriteResourceToFile(resPath, FullPath);
+
+                        this.LibLabel(strpathLib, FullPath);
+
+                    }
+                    else
+                    {
+
+                        string FullPath = Path.Combine(strpath, res);
+                        string resPath = res;
+                        this.WriteResourceToFile(resPath, FullPath);
+                        ScriptLabel(strpath, FullPath);
+                    }
+                }
+            }
+            catch
+            {
+                MessageBox.Show("Error accessing resources!");
+            }
+            #endregion
+        }
+
+        public void WriteResourceToFile(string resourceName, string fileName)
+        {
+            using (var resource = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
+            {
+                using (var file = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+                {
+                    resource.CopyTo(file);
+                    file.Close();
+                    string LogDel = DateTime.Now.ToString() + " " + file + " successfully extracted.";
+                    LogEntryWriter(LogDel);
+                }
+            }
+        }
+
+        private void ScriptLabel(string strpath, string FullPath)
+        {
+            string ss1 = "DeleteFileFolderMasterFunctions";
+            string ss2 = "Logging";
+            string ss3 = "PushFleetManagement";
+            string ss4 = "StartFleetManagement";
+            string ss5 = "WindowsServiceCommonFunctions";
+
+            #region X== Package.ps1 ==X
+            string strPath = FullPath;
+            char[] split = { '_', '\\', '.' };
+            var stringSplit = strPath.Split(split, StringSplitOptions.RemoveEmptyEntries);
+
+            string[] array1 = new string[] { ss1, ss2, ss3, ss4, ss5 };
+
+            if (stringSplit.Intersect(array1).Any())
+            {
+                try
+                {
+                    foreach (string sSplitStr in stringSplit)
+                    {
+                        foreach (string Sarray1 in array1)
+                        {
+                            if (sSplitStr.ToString() == Sarray1.ToString())
+                            {
+                                File.Move(FullPath, strpath + "\\" + sSplitStr + ".ps1");
+
+                                string LogPack = DateTime.Now.ToString() + " " + strpath + "\\" + sSplitStr + " was relabeled to " + Sarray1;
+                                LogEntryWriter(LogPack);
+                            }
+                        }
+                    }
+                }
+                catch (Exception e)
+                {
+                    string Errmsg = DateTime.Now.ToString() + " " + e.ToString();
+                    LogEntryWriter(Errmsg);
+                    LogTxtWriter(Errmsg);
+                }
+            }
+            else
+            {
+            }
+            #endregion
+        }
+
+        private void LibLabel(string strpathLib, string FullPath)
+        {
+            string s1 = "Microsoft.IdentityModel.dll";
+            string s2 = "Microsoft.IdentityModel.Logging.dll";
+            string s3 = "Microsoft.IdentityModel.Tokens.dll";
+            string s4 = "Newtonsoft.Json.dll";
+            string s5 = "System.IdentityModel.Tokens.Jwt.dll";
+            string s6 = "System.Security.Cryptography.X509Certificates.dll";
+            #region X== Package.dll ==X
+
+            string strPathLib = FullPath;
+            char[] splt = { '\\' };
+            var strSplit = strPathLib.Split(splt, StringSplitOptions.RemoveEmptyEntries);
+
+            string[] array2 = new string[] { s1, s2, s3, s4, s5, s6 };
+
+
+            try
+            {
+
+                foreach (string strSplitS in strSplit)
+                {
+                    foreach (string Sarr2 in array2)
+                    {
+
+                        if (strSplitS.ToString().Contains(Sarr2.ToString()))
+                        {
+                            string FPPa = Path.GetFileName(FullPath);
+                            string PowerShellFilePath2New = FullPath.Replace(FPPa, Sarr2);
+                            File.Move(FullPath, PowerShellFilePath2New);
+                            File.Delete(FullPath);
+                            string LogPackL = DateTime.Now.ToString() + " " + strpathLib + "\\" + strSplitS + " was relabeled to " + Sarr2;
+                            LogEntryWriter(LogPackL);
+                        }
+
+                    }
+                }
+            }
+            catch (System.IO.FileNotFoundException e) { }
+            catch (Exception e)
+            {
+                if (e.ToString().Contains("Cannot create a file when that file already exists."))
+                {
+
+                    File.Delete(FullPath);
+                    this.LibLabel(strpathLib, FullPath);
+                }
+                else
+                {
+                    string Errmsg = DateTime.Now.ToString() + " " + e.ToString();
+                    LogEntryWriter(Errmsg);
+                    LogTxtWriter(Errmsg);
+                }
+            }
+            #endregion
+        }
+
+        private void UpdaterRunProd()
+        {
+            if (Directory.Exists(@"C:\ProgramData\WelriRix\IMS\Scripts\"))
+            {//if PowerShell directory exists
+                if (File.Exists(@"C:\ProgramData\WelriRix\IMS\Scripts\PushFleetManagement.ps1"))
+                {
+                    try
+                    {
+
+                        string mobileServerNameStr = "localhost";
+
+                        string log = DateTime.Now.ToString() + " to be passed to PowerShell script 1: " + ServerInstallPath;
+                        LogEntryWriter(log);
+                        string log1 = DateTime.Now.ToString() + " to be passed to PowerShell script 2: true";
+                        LogEntryWriter(log1);
+                        string log2 = DateTime.Now.ToString() + " to be passed to PowerShell script 3: " + mobileServerNameStr;
+                        LogEntryWriter(log2);
+                        string log3 = DateTime.Now.ToString() + " to be passed to PowerShell script 4: " + PoliceInstallPath;
+                        LogEntryWriter(log3);
+                        string log4 = DateTime.Now.ToString() + " to be passed to PowerShell script 5: " + FireInstallPath;
+                        LogEntryWriter(log4);
+
+                        RunPowerShell(@"C:\ProgramData\WelriRix\IMS\Scripts\PushFleetManagement.ps1", ServerInstallPath, "true", mobileServerNameStr, PoliceInstallPath, FireInstallPath);
+
+                    }
+                    catch (Exception e)
+                    {
+                        var Errmsg = DateTime.Now.ToString() + " " + e.ToString();
+                        LogEntryWriter(Errmsg);
+                        LogTxtWriter(Errmsg);
+                    }
+
+                }
+
+                else
+                { //if powershell file missing
+                    EmbeddedResourceWork();
+                    this.UpdaterRunProd();
+                }
+
+
+
+            }
+
+            else
+            { //if powershell files missing
+                EmbeddedResourceWork();
+                this.UpdaterRunProd();
+            }
+        }
+
+        private void UpdaterRunTest()
+        {
+
+            if (Directory.Exists(@"C:\ProgramData\WelriRix\IMS\Scripts\"))
+            {//if PowerShell directory exists
+                if (File.Exists(@"C:\ProgramData\WelriRix\IMS\Scripts\PushFleetManagement.ps1"))
+                {
+                    try
+                    {
+
+                        string mobileServerNameStr = "localhost";
+
+                        string log = DateTime.Now.ToString() + " to be passed to PowerShell script 1: " + ServerInstallPath;
+                        LogEntryWriter(log);
+                        string log1 = DateTime.Now.ToString() + " to be passed to PowerShell script 2: false";
+                        LogEntryWriter(log1);
+                        string log2 = DateTime.Now.ToString() + " to be passed to PowerShell script 3: " + mobileServerNameStr;
+                        LogEntryWriter(log2);
+                        string log3 = DateTime.Now.ToString() + " to be passed to PowerShell script 4: " + PoliceInstallPath;
+                        LogEntryWriter(log3);
+                        string log4 = DateTime.Now.ToString() + " to be passed to PowerShell script 5: " + FireInstallPath;
+                        LogEntryWriter(log4);
+
+                        RunPowerShell(@"C:\ProgramData\WelriRix\IMS\Scripts\PushFleetManagement.ps1", ServerInstallPath, "false", mobileServerNameStr, PoliceInstallPath, FireInstallPath);
+
+                    }
+                    catch (Exception e)
+                    {
+                        var Errmsg = DateTime.Now.ToString() + " " + e.ToString();
+                        LogEntryWriter(Errmsg);
+                        LogTxtWriter(Errmsg);
+                    }
+
+                }
+
+                else
+                { //if powershell file missing
+                    EmbeddedResourceWork();
+                    this.UpdaterRunTest();
+                }
+
+
+
+            }
+
+            else
+            { //if powershell files missing
+                EmbeddedResourceWork();
+                this.UpdaterRunTest();
+            }
+        }
+
+        private void StateAbbr_TextChanged(object sender, EventArgs e)
+        {
+            this.BeginInvoke(new Action(() => LocalBackUp.Enabled = true)); 
+            if (this.ServerA.Text.Length > 0)
+            {
+                this.BeginInvoke(new Action(() => CopyButton.Enabled = true));
+            }
+
+        }
+    }
+}
