@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace UCR_to_IBR.Tests
+{
+    public class ORICopyUtilityTests
+    {
+        private const string LogFile = "NWPSORICopyUtility Log.txt";
+
+        public ORICopyUtilityTests()
+        {
+            // The form writes its log into the working folder.
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            Directory.SetCurrentDirectory(folder);
+        }
+
+        private static void Pump(Func<bool> done)
+        {
+            for (int i = 0; i < 300 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Application.DoEvents();
+        }
+
+        private static T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        [Fact]
+        public void LoadAppendsStartOfLogAndStatusReadsReady()
+        {
+            File.WriteAllText(LogFile, "earlier run" + Environment.NewLine);
+            using (var form = new ORICopyUtility())
+            {
+                form.Show();
+                var status = Find<StatusStrip>(form, "statusStrip1");
+                var log = Find<RichTextBox>(form, "richTextBox1");
+                Pump(() => status.Items.Count > 0 && status.Items[0].Text == "Ready" && log.Text.Contains("Start of log file"));
+
+                string[] lines = File.ReadAllLines(LogFile);
+                Assert.Equal(2, lines.Length);
+                Assert.Equal("earlier run", lines[0]);
+                Assert.StartsWith("----------- Start of log file ", lines[1]);
+                Assert.Contains(lines[1], log.Text);
+                Assert.StartsWith("Welcome to the WelriRix VALVIVIA Mobile ORI Copy Utility!", log.Text);
+                Assert.Equal("Ready", status.Items[0].Text);
+            }
+        }
+
+        [Fact]
+        public void StateAbbreviationEnablesLocalBackUpAndCopyOnlyWithAServerName()
+        {
+            using (var form = new ORICopyUtility())
+            {
+                form.Show();
+                var state = Find<TextBox>(form, "StateAbbr");
+                var localBackUp = Find<Button>(form, "LocalBackUp");
+                var copy = Find<Button>(form, "CopyButton");
+
+                state.Text = "N";
+                Pump(() => localBackUp.Enabled);
+                Assert.True(localBackUp.Enabled);
+                Assert.False(copy.Enabled);
+
+                Find<TextBox>(form, "ServerA").Text = "NWPSMMSTST";
+                state.Text = "NJ";
+                Pump(() => copy.Enabled);
+                Assert.True(copy.Enabled);
+            }
+        }
+    }
+}
