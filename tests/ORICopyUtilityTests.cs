@@ -76,5 +76,14 @@ namespace UCR_to_IBR.Tests
                 Assert.True(copy.Enabled);
             }
         }
+
+        [Fact]
+        public void ProgramCarriesThePushFleetManagementScriptForTheScriptsFolder()
+        {
+            // As EmbeddedResourceWork sorts the resources and ScriptLabel names them.
+            char[] split = { '_', '\\', '.' };
+            Assert.Contains(typeof(ORICopyUtility).Assembly.GetManifestResourceNames(),
+                res => !res.Contains("Lib") && res.Split(split, StringSplitOptions.RemoveEmptyEntries).Contains("PushFleetManagement"));
+        }
     }
 }
