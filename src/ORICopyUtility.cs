@@ -17,6 +17,7 @@ namespace UCR_to_IBR
     {
         private ToolStripLabel ts = new ToolStripLabel();
         private int j = 0;
+        private readonly object LogLock = new object();
         private string ServerInstallPath = "C:\\Program Files (x86)\\WelriRix\\Aegis Mobile Server";
         private string PoliceInstallPath = "C:\\Program Files (x86)\\WelriRix\\Aegis Mobile";
         private string FireInstallPath = "C:\\Program Files (x86)\\WelriRix\\Aegis Fire Mobile";
@@ -79,9 +80,6 @@ namespace UCR_to_IBR
             this.BeginInvoke(new Action(() => LocalBackUp.Visible = false));
             this.BeginInvoke(new Action(() => MobileUpdatePush.Visible = false));
             this.Updatebg.RunWorkerAsync();
-            this.BeginInvoke(new Action(() => CopyButton.Visible = true));
-            this.BeginInvoke(new Action(() => LocalBackUp.Visible = true));
-            this.BeginInvoke(new Action(() => MobileUpdatePush.Visible = true));
 
         }
 
@@ -216,10 +214,13 @@ namespace UCR_to_IBR
             }
             catch (Exception e)
             {
-                if (e.ToString().Contains("DirectoryNotFound"))
+                if (e.ToString().Contains("DirectoryNotFound") && !Directory.Exists(Loco1))
                 {
                     CreateDir(Loco1);
-                    Compression(Server1, Loco1, folder);
+                    if (Directory.Exists(Loco1))
+                    {
+                        Compression(Server1, Loco1, folder);
+                    }
                 }
                 else
                 {
@@ -254,10 +255,13 @@ namespace UCR_to_IBR
             }
             catch (Exception e)
             {
-                if (e.ToString().Contains("DirectoryNotFound"))
+                if (e.ToString().Contains("DirectoryNotFound") && !Directory.Exists(Loco2))
                 {
                     CreateDir(Loco2);
-                    LocalCompression(MachineName, Loco2, folder);
+                    if (Directory.Exists(Loco2))
+                    {
+                        LocalCompression(MachineName, Loco2, folder);
+                    }
                 }
                 else
                 {
@@ -280,7 +284,7 @@ namespace UCR_to_IBR
                     if (!File.Exists(Path.Combine(destFile, fileName)))
                     {
                         File.Copy(Path.Combine(sourceFile, fileName), Path.Combine(destFile, fileName), true);
-                        File.SetAttributes(destFile, FileAttributes.Normal);
+                        File.SetAttributes(Path.Combine(destFile, fileName), FileAttributes.Normal);
                         LogEntryWriter(DateTime.Now.ToString() + " " + fileName + " has been copied.");
                         LogTxtWriter(DateTime.Now.ToString() + " " + fileName + " has been copied.");
                     }
@@ -288,10 +292,13 @@ namespace UCR_to_IBR
             }
             catch (Exception Er)
             {
-                if (Er.ToString().Contains("Could not find a part of the path"))
+                if (Er.ToString().Contains("Could not find a part of the path") && !Directory.Exists(Loco2))
                 {
                     CreateDir(@"C:\BRILEVIO Hold\Field Reporting\Back Ups");
-                    Copy(Server1, Loco1, Loco2);
+                    if (Directory.Exists(Loco2))
+                    {
+                        Copy(Server1, Loco1, Loco2);
+                    }
                 }
                 else
                 {
@@ -429,11 +436,11 @@ namespace UCR_to_IBR
                
                 Command myCommand = new Command(script);
                
-                myCommand.Parameters.Add("$mobileServerInstallLocationStr", mobileServerInstallLocationStr);            
-                myCommand.Parameters.Add("$prodFleetManagerPushBool", prodFleetManagerPushBool);
-                myCommand.Parameters.Add("$mobileServerNameStr", mobileServerNameStr);
-                myCommand.Parameters.Add("$policeInstallStr", policeInstallStr);
-                myCommand.Parameters.Add("$fireInstallStr", fireInstallStr);
+                myCommand.Parameters.Add("mobileServerInstallLocationStr", mobileServerInstallLocationStr);            
+                myCommand.Parameters.Add("prodFleetManagerPushBool", prodFleetManagerPushBool);
+                myCommand.Parameters.Add("mobileServerNameStr", mobileServerNameStr);
+                myCommand.Parameters.Add("policeInstallStr", policeInstallStr);
+                myCommand.Parameters.Add("fireInstallStr", fireInstallStr);
                 pipeline.Commands.Add(myCommand);
 
                 try
@@ -548,7 +555,7 @@ namespace UCR_to_IBR
                 LogEntryWriter(LogEntry);
                 LogTxtWriter(LogEntry);
                 string DownloadsPath = new KnownFolder(KnownFolderType.Downloads).Path;
-                var task1 = Task.Factory.StartNew(() => Process.Start(URL));
+                var task1 = Task.Factory.StartNew(() => { using (var client = new System.Net.WebClient()) client.DownloadFile(URL, Path.Combine(DownloadsPath, ProgramName)); });
                 Task.WaitAll(task1);
 
                 try
@@ -581,15 +588,16 @@ namespace UCR_to_IBR
 
         private void Tab1bg_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
-            this.BeginInvoke(new Action(() => ts.Text = "ORIs Copied"));
-            this.BeginInvoke(new Action(() => ts.ForeColor = Color.ForestGreen));
-            string LogEntry = DateTime.Now.ToString() + " File Copy Finished";
+            this.BeginInvoke(new Action(() => ts.Text = e.Error == null ? "ORIs Copied" : "Error copying ORIs"));
+            this.BeginInvoke(new Action(() => ts.ForeColor = e.Error == null ? Color.ForestGreen : Color.OrangeRed));
+            string LogEntry = DateTime.Now.ToString() + (e.Error == null ? " File Copy Finished" : " " + e.Error.ToString());
             LogEntryWriter(LogEntry);
             LogTxtWriter(LogEntry);
         }
 
         private void Tab1bg_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
+            j = 0;
 
             string Loco1 = @"\\" + ServerA.Text + @"\c$\NWS Hold\Field Reporting\Back up";
             //Get the Machine Name of the computer this application is running on,
@@ -668,6 +676,9 @@ namespace UCR_to_IBR
             var task1 = Task.Factory.StartNew(() => this.UpdaterPush());
             Task.WaitAll(task1);
             DeleteDir(@"C:\ProgramData\WelriRix\IMS\Scripts\");
+            this.BeginInvoke(new Action(() => CopyButton.Visible = true));
+            this.BeginInvoke(new Action(() => LocalBackUp.Visible = true));
+            this.BeginInvoke(new Action(() => MobileUpdatePush.Visible = true));
 
 
         }
@@ -745,18 +756,24 @@ namespace UCR_to_IBR
             }
         }
 
-        private void LogEntryWriter(string LogEntry)
+        private void LogEntryWriter(string LogEntry, int Retries = 3)
         {
             try
             {
-                using (TextWriter tw = new StreamWriter("NWPSORICopyUtility Log.txt", true))
+                lock (LogLock)
                 {
-                    tw.WriteLine(LogEntry);
+                    using (TextWriter tw = new StreamWriter("NWPSORICopyUtility Log.txt", true))
+                    {
+                        tw.WriteLine(LogEntry);
+                    }
                 }
             }
             catch (Exception x)
             {
-                LogEntryWriter(LogEntry);
+                if (Retries > 0)
+                {
+                    LogEntryWriter(LogEntry, Retries - 1);
+                }
 
             }
         }
@@ -813,7 +830,7 @@ namespace UCR_to_IBR
         {
             using (var resource = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
             {
-                using (var file = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+                using (var file = new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite))
                 {
                     resource.CopyTo(file);
                     file.Close();
@@ -963,7 +980,10 @@ namespace UCR_to_IBR
                 else
                 { //if powershell file missing
                     EmbeddedResourceWork();
-                    this.UpdaterRunProd();
+                    if (File.Exists(@"C:\ProgramData\WelriRix\IMS\Scripts\PushFleetManagement.ps1"))
+                    {
+                        this.UpdaterRunProd();
+                    }
                 }
 
 
@@ -973,7 +993,10 @@ namespace UCR_to_IBR
             else
             { //if powershell files missing
                 EmbeddedResourceWork();
-                this.UpdaterRunProd();
+                if (File.Exists(@"C:\ProgramData\WelriRix\IMS\Scripts\PushFleetManagement.ps1"))
+                {
+                    this.UpdaterRunProd();
+                }
             }
         }
 
@@ -1015,7 +1038,10 @@ namespace UCR_to_IBR
                 else
                 { //if powershell file missing
                     EmbeddedResourceWork();
-                    this.UpdaterRunTest();
+                    if (File.Exists(@"C:\ProgramData\WelriRix\IMS\Scripts\PushFleetManagement.ps1"))
+                    {
+                        this.UpdaterRunTest();
+                    }
                 }
 
 
@@ -1025,7 +1051,10 @@ namespace UCR_to_IBR
             else
             { //if powershell files missing
                 EmbeddedResourceWork();
-                this.UpdaterRunTest();
+                if (File.Exists(@"C:\ProgramData\WelriRix\IMS\Scripts\PushFleetManagement.ps1"))
+                {
+                    this.UpdaterRunTest();
+                }
             }
         }
 

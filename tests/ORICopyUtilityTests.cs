@@ -78,6 +78,45 @@ namespace UCR_to_IBR.Tests
         }
 
         [Fact]
+        public void LocalBackUpGoesOnWhileTheLogFileIsLocked()
+        {
+            using (var form = new ORICopyUtility())
+            {
+                form.Show();
+                var localBackUp = Find<Button>(form, "LocalBackUp");
+                var log = Find<RichTextBox>(form, "richTextBox1");
+                Find<TextBox>(form, "StateAbbr").Text = "NJ";
+                Pump(() => localBackUp.Enabled);
+                using (new FileStream(LogFile, FileMode.Open, FileAccess.Read, FileShare.None))
+                {
+                    localBackUp.PerformClick();
+                }
+                Pump(() => localBackUp.Visible && log.Text.Contains("Searching for ORI on"));
+                Assert.Contains("Local File Copy Initiated", log.Text);
+                Assert.True(localBackUp.Visible);
+            }
+        }
+
+        [Fact]
+        public void MobileUpdatePushKeepsItsButtonsHiddenUntilTheUpdateEnds()
+        {
+            using (var form = new ORICopyUtility())
+            {
+                form.Show();
+                var push = Find<Button>(form, "MobileUpdatePush");
+                push.PerformClick();
+                Form prompt = null;
+                Pump(() => (prompt = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Mobile Update Push Prompt")) != null);
+                Assert.False(push.Visible);
+
+                // A production update; here the script can't be extracted to its Windows path.
+                prompt.Invoke(new Action(() => prompt.DialogResult = DialogResult.Yes));
+                Pump(() => push.Visible);
+                Assert.True(push.Visible);
+            }
+        }
+
+        [Fact]
         public void ProgramCarriesThePushFleetManagementScriptForTheScriptsFolder()
         {
             // As EmbeddedResourceWork sorts the resources and ScriptLabel names them.
