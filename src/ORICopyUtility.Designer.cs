@@ -6,7 +6,7 @@ namespace UCR_to_IBR
         /// Required designer variable.
         /// </summary>
         private System.ComponentModel.IContainer components = null;
-        private System.ComponentModel.BackgroundWorker Tab1bg;
+        private System.ComponentModel.BackgroundWorker Copybg;
         private System.ComponentModel.BackgroundWorker Updatebg;
 
         /// <summary>

@@ -16,25 +16,25 @@ namespace UCR_to_IBR
     public partial class ORICopyUtility : Form
     {
         private ToolStripLabel ts = new ToolStripLabel();
-        private int j = 0;
+        private int RestoredORICount = 0;
         private readonly object LogLock = new object();
         private string ServerInstallPath = "C:\\Program Files (x86)\\WelriRix\\Aegis Mobile Server";
         private string PoliceInstallPath = "C:\\Program Files (x86)\\WelriRix\\Aegis Mobile";
         private string FireInstallPath = "C:\\Program Files (x86)\\WelriRix\\Aegis Fire Mobile";
         private string ExternalURL1 = "https://downloads.example/Copy%20Field%20reports.exe";
-        private string Loco2 = "C:\\BRILEVIO Hold\\Field Reporting\\Back Ups";
-        private string Loco3 = "C:\\Program files (x86)\\WelriRix\\Aegis Mobile";
+        private string BackUpsPath = "C:\\BRILEVIO Hold\\Field Reporting\\Back Ups";
+        private string MobileInstallPath = "C:\\Program files (x86)\\WelriRix\\Aegis Mobile";
 
 
         public ORICopyUtility()
         {
             InitializeComponent();
-            this.Tab1bg = new System.ComponentModel.BackgroundWorker();
-            this.Tab1bg.DoWork += new System.ComponentModel.DoWorkEventHandler(this.Tab1bg_DoWork);
-            this.Tab1bg.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.Tab1bg_RunWorkerCompleted);
-            this.Tab1bg.WorkerReportsProgress = true;
+            this.Copybg = new System.ComponentModel.BackgroundWorker();
+            this.Copybg.DoWork += new System.ComponentModel.DoWorkEventHandler(this.Copybg_DoWork);
+            this.Copybg.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.Copybg_RunWorkerCompleted);
+            this.Copybg.WorkerReportsProgress = true;
             this.Updatebg = new System.ComponentModel.BackgroundWorker();
-            this.Updatebg.DoWork += new System.ComponentModel.DoWorkEventHandler(this.Updatebg_DoWork1);
+            this.Updatebg.DoWork += new System.ComponentModel.DoWorkEventHandler(this.Updatebg_DoWork);
         }
 
         private void FormCopyUtility_Load(object sender, EventArgs e)
@@ -70,7 +70,7 @@ namespace UCR_to_IBR
             string LogEntry = DateTime.Now.ToString() + " File Copy Initiated";
             LogEntryWriter(LogEntry);
             LogTxtWriter(LogEntry);
-            this.Tab1bg.RunWorkerAsync();
+            this.Copybg.RunWorkerAsync();
 
         }
 
@@ -97,7 +97,7 @@ namespace UCR_to_IBR
             LogTxtWriter(LogEntry);
 
             string MachineName = System.Environment.MachineName;
-            var task1 = Task.Factory.StartNew(() => this.task1(MachineName));
+            var task1 = Task.Factory.StartNew(() => this.BackUpLocalORIs(MachineName));
             Task.WaitAll(task1);
 
             this.BeginInvoke(new Action(() => CopyButton.Visible = true));
@@ -105,19 +105,19 @@ namespace UCR_to_IBR
             this.BeginInvoke(new Action(() => MobileUpdatePush.Visible = true));
         }
 
-        private void ORISearch(string Server1, string Loco1, string Loco2)
+        private void ORISearch(string ServerName, string ServerBackUpPath, string BackUpsPath)
         {
-            string Loco3 = @"\\" + Server1 + @"\C$\Program Files (x86)\WelriRix\Aegis Mobile"; //make sure when user inputs host that it is whole thing and not just ip
+            string SearchPath = @"\\" + ServerName + @"\C$\Program Files (x86)\WelriRix\Aegis Mobile"; //make sure when user inputs host that it is whole thing and not just ip
 
             try
             {
-                var files = Directory.GetDirectories(Loco3);
+                var files = Directory.GetDirectories(SearchPath);
                 foreach (var folder in files)
                 {
                     var text = Path.GetFullPath(folder);
                     if (text.Contains(StateAbbr.Text))
                     {
-                        Compression(Server1, Loco1, Path.GetFullPath(folder));
+                        Compression(ServerName, ServerBackUpPath, Path.GetFullPath(folder));
                     }
                 } //end foreach
             } //end try
@@ -129,19 +129,19 @@ namespace UCR_to_IBR
             } //end catch
         } //end code
 
-        private void LocalORISearch(string MachineName, string loco2, string Loco3)
+        private void LocalORISearch(string MachineName, string BackUpsPath, string MobileInstallPath)
         {
-            string Loco4 = Loco3;
+            string SearchPath = MobileInstallPath;
 
             try
             {
-                var files = Directory.GetDirectories(Loco4);
+                var files = Directory.GetDirectories(SearchPath);
                 foreach (var folder in files)
                 {
                     var text = Path.GetFullPath(folder);
                     if (text.Contains(StateAbbr.Text))
                     {
-                        LocalCompression(MachineName, loco2, Path.GetFullPath(folder));
+                        LocalCompression(MachineName, BackUpsPath, Path.GetFullPath(folder));
                     }
                 } //end foreach
             } //end try
@@ -153,18 +153,18 @@ namespace UCR_to_IBR
             } //end catch
         } //end code
 
-        private void CopySearch(string Server1, string Loco1, string loco2)
+        private void CopySearch(string ServerName, string ServerBackUpPath, string BackUpsPath)
         {
-            string Loco3 = @"\\" + Server1 + @"\c$\NWS Hold\Field Reporting\Back up"; //make sure host names are full
+            string SearchPath = @"\\" + ServerName + @"\c$\NWS Hold\Field Reporting\Back up"; //make sure host names are full
             try
             {
-                var files = Directory.GetFiles(Loco3);
+                var files = Directory.GetFiles(SearchPath);
                 foreach (var fileName in files)
                 {
                     var text = Path.GetFileName(fileName);
                     if (text.Contains(StateAbbr.Text))
                     {
-                        Copy(Server1, Loco1, Loco2);
+                        Copy(ServerName, ServerBackUpPath, BackUpsPath);
                     }
                 }
             }
@@ -176,21 +176,21 @@ namespace UCR_to_IBR
             }
         } //end code
 
-        private void CompressSearch(string Loco1, string loco2, string loco3)
+        private void CompressSearch(string ServerBackUpPath, string BackUpsPath, string MobileInstallPath)
         {
-            var files = Directory.GetFiles(Loco2);
+            var files = Directory.GetFiles(BackUpsPath);
             foreach (var fileName in files)
             {
                 var text = Path.GetFileName(fileName);
                 if (text.Contains(StateAbbr.Text))
                 {
-                    Decompress(loco2, loco3, text);
+                    Decompress(BackUpsPath, MobileInstallPath, text);
                 }
 
             }
         }
 
-        private void Compression(string Server1, string Loco1, string folder)
+        private void Compression(string ServerName, string ServerBackUpPath, string folder)
         {
             try
             {
@@ -201,9 +201,9 @@ namespace UCR_to_IBR
                 {
                     if (filePath.StartsWith(this.StateAbbr.Text))
                     {
-                        string FileName = filePath + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + "_" + Server1.ToString() + ".zip";
+                        string FileName = filePath + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + "_" + ServerName.ToString() + ".zip";
                         string sourceFolder = folder;
-                        string targetFolder = Loco1 + @"\" + FileName.ToString();
+                        string targetFolder = ServerBackUpPath + @"\" + FileName.ToString();
                         LogEntryWriter(DateTime.Now.ToString() + " attempting to compress " + folder);
                         LogTxtWriter(DateTime.Now.ToString() + " attempting to compress " + folder);
                         System.IO.Compression.ZipFile.CreateFromDirectory(sourceFolder, targetFolder);
@@ -214,12 +214,12 @@ namespace UCR_to_IBR
             }
             catch (Exception e)
             {
-                if (e.ToString().Contains("DirectoryNotFound") && !Directory.Exists(Loco1))
+                if (e.ToString().Contains("DirectoryNotFound") && !Directory.Exists(ServerBackUpPath))
                 {
-                    CreateDir(Loco1);
-                    if (Directory.Exists(Loco1))
+                    CreateDir(ServerBackUpPath);
+                    if (Directory.Exists(ServerBackUpPath))
                     {
-                        Compression(Server1, Loco1, folder);
+                        Compression(ServerName, ServerBackUpPath, folder);
                     }
                 }
                 else
@@ -231,7 +231,7 @@ namespace UCR_to_IBR
             }
         }
 
-        private void LocalCompression(string MachineName, string Loco2, string folder)
+        private void LocalCompression(string MachineName, string BackUpsPath, string folder)
         {
             try
             {
@@ -244,7 +244,7 @@ namespace UCR_to_IBR
                     {
                         string FileName = filePath + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + "_" + MachineName + ".zip";
                         string sourceFolder = folder;
-                        string targetFolder = Loco2 + @"\" + FileName.ToString();
+                        string targetFolder = BackUpsPath + @"\" + FileName.ToString();
                         LogEntryWriter(DateTime.Now.ToString() + " attempting to compress " + folder);
                         LogTxtWriter(DateTime.Now.ToString() + " attempting to compress " + folder);
                         System.IO.Compression.ZipFile.CreateFromDirectory(sourceFolder, targetFolder);
@@ -255,12 +255,12 @@ namespace UCR_to_IBR
             }
             catch (Exception e)
             {
-                if (e.ToString().Contains("DirectoryNotFound") && !Directory.Exists(Loco2))
+                if (e.ToString().Contains("DirectoryNotFound") && !Directory.Exists(BackUpsPath))
                 {
-                    CreateDir(Loco2);
-                    if (Directory.Exists(Loco2))
+                    CreateDir(BackUpsPath);
+                    if (Directory.Exists(BackUpsPath))
                     {
-                        LocalCompression(MachineName, Loco2, folder);
+                        LocalCompression(MachineName, BackUpsPath, folder);
                     }
                 }
                 else
@@ -272,15 +272,15 @@ namespace UCR_to_IBR
             }
         }
 
-        private void Copy(string Server1, string Loco1, string Loco2)
+        private void Copy(string ServerName, string ServerBackUpPath, string BackUpsPath)
         {
             try
             {
-                foreach (string filePath in Directory.GetFiles(Loco1))
+                foreach (string filePath in Directory.GetFiles(ServerBackUpPath))
                 {
                     string fileName = Path.GetFileName(filePath);
-                    string destFile = Loco2;
-                    string sourceFile = Loco1;
+                    string destFile = BackUpsPath;
+                    string sourceFile = ServerBackUpPath;
                     if (!File.Exists(Path.Combine(destFile, fileName)))
                     {
                         File.Copy(Path.Combine(sourceFile, fileName), Path.Combine(destFile, fileName), true);
@@ -292,12 +292,12 @@ namespace UCR_to_IBR
             }
             catch (Exception Er)
             {
-                if (Er.ToString().Contains("Could not find a part of the path") && !Directory.Exists(Loco2))
+                if (Er.ToString().Contains("Could not find a part of the path") && !Directory.Exists(BackUpsPath))
                 {
                     CreateDir(@"C:\BRILEVIO Hold\Field Reporting\Back Ups");
-                    if (Directory.Exists(Loco2))
+                    if (Directory.Exists(BackUpsPath))
                     {
-                        Copy(Server1, Loco1, Loco2);
+                        Copy(ServerName, ServerBackUpPath, BackUpsPath);
                     }
                 }
                 else
@@ -310,21 +310,21 @@ namespace UCR_to_IBR
 
         }
 
-        private void Decompress(string Loco2, string Loco3, string FileName)
+        private void Decompress(string BackUpsPath, string MobileInstallPath, string FileName)
         {
 
             try
             {
                 string ZipNameC = FileName;
-                string ZipName = Loco2 + "\\" + FileName;
-                string ExtractPath = Loco3 + "\\" + FileName;
+                string ZipName = BackUpsPath + "\\" + FileName;
+                string ExtractPath = MobileInstallPath + "\\" + FileName;
 
                 LogEntryWriter(DateTime.Now.ToString() + " attempting to decompress " + ZipNameC);
                 LogTxtWriter(DateTime.Now.ToString() + " attempting to decompress " + ZipNameC);
                 System.IO.Compression.ZipFile.ExtractToDirectory(ZipName, ExtractPath);
                 LogEntryWriter(DateTime.Now.ToString() + " decompression of " + ZipNameC + " finished.");
                 LogTxtWriter(DateTime.Now.ToString() + " decompression of " + ZipNameC + " finished.");
-                FolderLable(Loco3, ExtractPath);
+                FolderLabel(MobileInstallPath, ExtractPath);
             }
             catch (Exception e)
             {
@@ -335,24 +335,24 @@ namespace UCR_to_IBR
             }
         }
 
-        private void FolderLable(string loco3, string zipPath)
+        private void FolderLabel(string MobileInstallPath, string ExtractPath)
         {
-            string folder = zipPath;
+            string folder = ExtractPath;
             char[] splitstr = { '_', '\\', '.' };
             var splitString = folder.Split(splitstr, StringSplitOptions.RemoveEmptyEntries);
             foreach (string SsplitPath in splitString)
             {
                 if (SsplitPath.StartsWith(this.StateAbbr.Text))
                 {
-                    if (Directory.Exists(loco3 + "\\" + SsplitPath))
+                    if (Directory.Exists(MobileInstallPath + "\\" + SsplitPath))
                     {
                         try
                         {
-                            LogEntryWriter(DateTime.Now.ToString() + " " + loco3 + "\\" + SsplitPath + @" was already found. It will be deleted to make space for the incoming ORI folder.");
-                            Directory.Delete(loco3 + "\\" + SsplitPath, true);
-                            Directory.Move(zipPath, loco3 + "\\" + SsplitPath);
-                            j++;
-                            LogEntryWriter(DateTime.Now.ToString() + " " + loco3 + "\\" + SsplitPath + " was deleted.");
+                            LogEntryWriter(DateTime.Now.ToString() + " " + MobileInstallPath + "\\" + SsplitPath + @" was already found. It will be deleted to make space for the incoming ORI folder.");
+                            Directory.Delete(MobileInstallPath + "\\" + SsplitPath, true);
+                            Directory.Move(ExtractPath, MobileInstallPath + "\\" + SsplitPath);
+                            RestoredORICount++;
+                            LogEntryWriter(DateTime.Now.ToString() + " " + MobileInstallPath + "\\" + SsplitPath + " was deleted.");
                         }
                         catch (Exception e)
                         {
@@ -363,8 +363,8 @@ namespace UCR_to_IBR
                     }
                     else
                     {
-                        Directory.Move(zipPath, loco3 + "\\" + SsplitPath);
-                        j++;
+                        Directory.Move(ExtractPath, MobileInstallPath + "\\" + SsplitPath);
+                        RestoredORICount++;
 
                     }
                 } //eif
@@ -398,10 +398,10 @@ namespace UCR_to_IBR
                 string[] fileNames = System.IO.Directory.GetFiles(folder);
                 foreach (string file in fileNames)
                 {
-                    FileInfo teleServers = new FileInfo(file);
-                    teleServers.Delete();
+                    FileInfo fileInfo = new FileInfo(file);
+                    fileInfo.Delete();
 
-                    string LogEntry = DateTime.Now.ToString() + " " + teleServers + " was deleted";
+                    string LogEntry = DateTime.Now.ToString() + " " + fileInfo + " was deleted";
                     LogEntryWriter(LogEntry);
                 }
             }
@@ -586,7 +586,7 @@ namespace UCR_to_IBR
 
         }
 
-        private void Tab1bg_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        private void Copybg_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             this.BeginInvoke(new Action(() => ts.Text = e.Error == null ? "ORIs Copied" : "Error copying ORIs"));
             this.BeginInvoke(new Action(() => ts.ForeColor = e.Error == null ? Color.ForestGreen : Color.OrangeRed));
@@ -595,30 +595,30 @@ namespace UCR_to_IBR
             LogTxtWriter(LogEntry);
         }
 
-        private void Tab1bg_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        private void Copybg_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            j = 0;
+            RestoredORICount = 0;
 
-            string Loco1 = @"\\" + ServerA.Text + @"\c$\NWS Hold\Field Reporting\Back up";
+            string ServerBackUpPath = @"\\" + ServerA.Text + @"\c$\NWS Hold\Field Reporting\Back up";
             //Get the Machine Name of the computer this application is running on,
             //we do this because we take the .zip and put it in our labled .zip created from the destination server
             var MachineName = System.Environment.MachineName;
 
             //Take the .zip we have created and save it in the user defined mobile server back up folder
-            var task1 = Task.Factory.StartNew(() => this.task1(MachineName));
-            var task2 = Task.Factory.StartNew(() => this.task2(Loco1));
+            var task1 = Task.Factory.StartNew(() => this.BackUpLocalORIs(MachineName));
+            var task2 = Task.Factory.StartNew(() => this.BackUpServerORIs(ServerBackUpPath));
             Task.WaitAll(task1,task2);
 
 
             //Take the .zip off the user defined data source and copy to back up folder if it isnt already there
-            var task3 = Task.Factory.StartNew(() => this.task3(Loco1));
+            var task3 = Task.Factory.StartNew(() => this.CopyServerBackUps(ServerBackUpPath));
             Task.WaitAll(task3);
 
-            var task4 = Task.Factory.StartNew(() => this.task4(MachineName, Loco1));
+            var task4 = Task.Factory.StartNew(() => this.RestoreORIs(MachineName, ServerBackUpPath));
 
             Task.WaitAll(task4);
 
-            if (j > 12)
+            if (RestoredORICount > 12)
             {
 
                 string SourcePath = @"C:\BRILEVIO Hold\Field Reporting\Copy Field Reports to Other Juris - Copy";
@@ -645,7 +645,7 @@ namespace UCR_to_IBR
                 }
             }
 
-            else if (j > 1 && j <= 12)
+            else if (RestoredORICount > 1 && RestoredORICount <= 12)
             {
                 DialogResult result = MessageBox.Show("Multiple ORIs detected, would you like to run the Field Report Copy Utility?", "Field Report Copy Prompt", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result == DialogResult.Yes)
@@ -670,7 +670,7 @@ namespace UCR_to_IBR
             
         }
 
-        private void Updatebg_DoWork1(object sender, System.ComponentModel.DoWorkEventArgs e)
+        private void Updatebg_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
 
             var task1 = Task.Factory.StartNew(() => this.UpdaterPush());
@@ -683,7 +683,7 @@ namespace UCR_to_IBR
 
         }
 
-        private void task1(string MachineName)
+        private void BackUpLocalORIs(string MachineName)
         {
 
             this.BeginInvoke(new Action(() => CopyButton.Visible = false));
@@ -694,30 +694,30 @@ namespace UCR_to_IBR
             LogEntryWriter(LogEntry);
             LogTxtWriter(LogEntry);
 
-            this.LocalORISearch(MachineName, Loco2, Loco3);
+            this.LocalORISearch(MachineName, BackUpsPath, MobileInstallPath);
         }
 
-        private void task2(string Loco1)
+        private void BackUpServerORIs(string ServerBackUpPath)
         {
             this.BeginInvoke(new Action(() => ts.ForeColor = Color.DarkSlateBlue));
             this.BeginInvoke(new Action(() => ts.Text = "Searching for ORI on " + ServerA.Text + " to Back up"));
             string LogEntry1 = DateTime.Now.ToString() + " Searching for ORI on " + ServerA.Text + " to Back up";
             LogEntryWriter(LogEntry1);
             LogTxtWriter(LogEntry1);
-            ORISearch(ServerA.Text, Loco1, Loco2);
+            ORISearch(ServerA.Text, ServerBackUpPath, BackUpsPath);
         }
 
-        private void task3(string Loco1)
+        private void CopyServerBackUps(string ServerBackUpPath)
         {
             this.BeginInvoke(new Action(() => ts.ForeColor = Color.DarkSlateBlue));
             this.BeginInvoke(new Action(() => ts.Text = "Searching for ORI on " + ServerA.Text + " to Copy over"));
             string LogEntry2 = DateTime.Now.ToString() + " Searching for ORI on " + ServerA.Text + " to Copy over";
             LogEntryWriter(LogEntry2);
             LogTxtWriter(LogEntry2);
-            CopySearch(ServerA.Text, Loco1, Loco2);
+            CopySearch(ServerA.Text, ServerBackUpPath, BackUpsPath);
         }
 
-        private void task4(string MachineName, string Loco1)
+        private void RestoreORIs(string MachineName, string ServerBackUpPath)
         {
             this.BeginInvoke(new Action(() => ts.ForeColor = Color.DarkSlateBlue));
             this.BeginInvoke(new Action(() => ts.Text = "Searching for ORI on " + MachineName + " to decompress and overwrite"));
@@ -726,7 +726,7 @@ namespace UCR_to_IBR
             LogTxtWriter(LogEntry3);
 
 
-            CompressSearch(Loco1, Loco2, Loco3);
+            CompressSearch(ServerBackUpPath, BackUpsPath, MobileInstallPath);
         }
         private void UpdaterPush()
         {
