@@ -201,12 +201,11 @@ namespace UCR_to_IBR
                 {
                     if (filePath.StartsWith(this.StateAbbr.Text))
                     {
-                        string FileName = filePath + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + "_" + ServerName.ToString() + ".zip";
-                        string sourceFolder = folder;
-                        string targetFolder = ServerBackUpPath + @"\" + FileName.ToString();
+                        string FileName = filePath + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + "_" + ServerName + ".zip";
+                        string ZipPath = ServerBackUpPath + @"\" + FileName;
                         LogEntryWriter(DateTime.Now.ToString() + " attempting to compress " + folder);
                         LogTxtWriter(DateTime.Now.ToString() + " attempting to compress " + folder);
-                        System.IO.Compression.ZipFile.CreateFromDirectory(sourceFolder, targetFolder);
+                        System.IO.Compression.ZipFile.CreateFromDirectory(folder, ZipPath);
                         LogEntryWriter(DateTime.Now.ToString() + " compression of " + folder + " finished.");
                         LogTxtWriter(DateTime.Now.ToString() + " compression of " + folder + " finished.");
                     }
@@ -243,11 +242,10 @@ namespace UCR_to_IBR
                     if (filePath.StartsWith(this.StateAbbr.Text))
                     {
                         string FileName = filePath + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + "_" + MachineName + ".zip";
-                        string sourceFolder = folder;
-                        string targetFolder = BackUpsPath + @"\" + FileName.ToString();
+                        string ZipPath = BackUpsPath + @"\" + FileName;
                         LogEntryWriter(DateTime.Now.ToString() + " attempting to compress " + folder);
                         LogTxtWriter(DateTime.Now.ToString() + " attempting to compress " + folder);
-                        System.IO.Compression.ZipFile.CreateFromDirectory(sourceFolder, targetFolder);
+                        System.IO.Compression.ZipFile.CreateFromDirectory(folder, ZipPath);
                         LogEntryWriter(DateTime.Now.ToString() + " compression of " + folder + " finished.");
                         LogTxtWriter(DateTime.Now.ToString() + " compression of " + folder + " finished.");
                     }
@@ -376,7 +374,7 @@ namespace UCR_to_IBR
         {
             try
             {
-                DirectoryInfo dirInfo = Directory.CreateDirectory(folder);
+                Directory.CreateDirectory(folder);
                 string LogEntry = DateTime.Now.ToString() + " " + folder + " was created.";
                 LogEntryWriter(LogEntry);
             }
@@ -394,7 +392,6 @@ namespace UCR_to_IBR
         {
             try
             {
-                DirectoryInfo deldirInfo = new DirectoryInfo(folder);
                 string[] fileNames = System.IO.Directory.GetFiles(folder);
                 foreach (string file in fileNames)
                 {
@@ -495,10 +492,8 @@ namespace UCR_to_IBR
         {
             try
             {
-                System.Diagnostics.Process process = null;
-                string Loco = Location;
-                process = new System.Diagnostics.Process();
-                process.StartInfo.WorkingDirectory = Loco;
+                System.Diagnostics.Process process = new System.Diagnostics.Process();
+                process.StartInfo.WorkingDirectory = Location;
                 process.StartInfo.FileName = ProgramName;
                 string LogEntry = DateTime.Now.ToString() + " " + ProgramName + " has been run";
                 LogEntryWriter(LogEntry);
@@ -768,7 +763,7 @@ namespace UCR_to_IBR
                     }
                 }
             }
-            catch (Exception x)
+            catch (Exception)
             {
                 if (Retries > 0)
                 {
@@ -863,7 +858,7 @@ namespace UCR_to_IBR
                     {
                         foreach (string Sarray1 in array1)
                         {
-                            if (sSplitStr.ToString() == Sarray1.ToString())
+                            if (sSplitStr == Sarray1)
                             {
                                 File.Move(FullPath, strpath + "\\" + sSplitStr + ".ps1");
 
@@ -911,11 +906,11 @@ namespace UCR_to_IBR
                     foreach (string Sarr2 in array2)
                     {
 
-                        if (strSplitS.ToString().Contains(Sarr2.ToString()))
+                        if (strSplitS.Contains(Sarr2))
                         {
-                            string FPPa = Path.GetFileName(FullPath);
-                            string PowerShellFilePath2New = FullPath.Replace(FPPa, Sarr2);
-                            File.Move(FullPath, PowerShellFilePath2New);
+                            string ResourceFileName = Path.GetFileName(FullPath);
+                            string LibPath = FullPath.Replace(ResourceFileName, Sarr2);
+                            File.Move(FullPath, LibPath);
                             File.Delete(FullPath);
                             string LogPackL = DateTime.Now.ToString() + " " + strpathLib + "\\" + strSplitS + " was relabeled to " + Sarr2;
                             LogEntryWriter(LogPackL);
@@ -924,7 +919,7 @@ namespace UCR_to_IBR
                     }
                 }
             }
-            catch (System.IO.FileNotFoundException e) { }
+            catch (System.IO.FileNotFoundException) { }
             catch (Exception e)
             {
                 if (e.ToString().Contains("Cannot create a file when that file already exists."))
